@@ -22,6 +22,7 @@ public static class Host {
 
 	public static void Start() {
 		Engine.RegisterScene("Menu", MenuScene.Build);
+		Engine.RegisterScene("GameRunning", GameScene.Build);
 		Engine.LoadScene("Menu");
 		Engine.Frame();
 	}
@@ -105,7 +106,7 @@ public static class Host {
 		Engine.Frame();
 	}
 
-	/// <summary>Places a body: x, y, then optionally its velocity and its angle.</summary>
+	/// <summary>Places a body at once: x, y, then optionally its velocity and its angle.</summary>
 	static void Move(GameObject target, float[] values) {
 		target.transform.position = new Vector3(values[0], values[1], target.transform.position.z);
 		if (values.Length >= 4) {
@@ -114,7 +115,6 @@ public static class Host {
 		if (values.Length >= 5) {
 			target.transform.eulerAngles = new Vector3(0f, 0f, values[4]);
 		}
-		Engine.Frame();
 	}
 
 	/// <summary>Prints what the screen shows: windows and screens, visible texts, GUI labels, sounds playing.</summary>

@@ -69,6 +69,7 @@ public class MoveCamera : MonoBehaviour
             // and 10 units back on z.
             transform.position = new Vector3(trunkPos.x + xOffSet, trunkPos.y + yOffSet - 1, trunkPos.z - cameraDistOffset);//set camera position      
         }
+        MoveBackground();
     }
     private void MoveCameraByKeys()
     {

@@ -268,8 +268,7 @@ public class MenuTests {
 			Assert.Equal("Mountain1", PlayerPrefs.GetString("levelselection"));
 
 			p.Run("click levelScreen ClickNext");
-			Assert.True(Menu.gameLoadScreen.activeSelf);
-			Assert.Contains("The host has no scene named GameRunning", p.Output);
+			Assert.Equal("GameRunning", Engine.sceneName);
 		}
 	}
 
