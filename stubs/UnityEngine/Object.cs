@@ -249,7 +249,6 @@ namespace UnityEngine {
 
 		public Transform parent {
 			get { return parentTransform; }
-			set { SetParent(value); }
 		}
 
 		/// <summary>

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine {
 
@@ -16,7 +15,7 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None, A, D, X, Z, Escape
+		A, D, X, Z, Escape
 	}
 
 	/// <summary>The host holds keys; down and up are true in the frame the key changed.</summary>
@@ -100,10 +99,6 @@ namespace UnityEngine {
 		}
 
 		public byte[] bytes { get; }
-
-		public string text {
-			get { return Encoding.UTF8.GetString(bytes); }
-		}
 	}
 
 	/// <summary>
@@ -206,7 +201,7 @@ namespace UnityEngine {
 	}
 
 	public enum TextAnchor {
-		UpperLeft, LowerRight
+		LowerRight
 	}
 
 	public class GUIStyleState {
