@@ -135,7 +135,8 @@ public static class GameScene {
 		Engine.RegisterAsset("Prefabs/finish", Object("finish", null, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Finish)));
 		var bomb = Object("bomb1", null, typeof(CircleCollider2D), typeof(Bomb));
 		bomb.GetComponent<Bomb>().bomb = Object("bomb", bomb, typeof(SpriteRenderer));
-		bomb.GetComponent<Bomb>().explosion = Object("explosion", bomb, typeof(SpriteRenderer), typeof(Explosion));
+		bomb.GetComponent<Bomb>().explosion = Object("explosion", bomb, typeof(SpriteRenderer));
+		Object("blast", bomb.GetComponent<Bomb>().explosion, typeof(SpriteRenderer), typeof(Explosion));
 		Engine.RegisterAsset("Prefabs/bomb1", bomb);
 		foreach (string coin in new[] { "coin1", "coin2" }) {
 			Engine.RegisterAsset("Prefabs/" + coin, Object(coin, null, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Coin)));

@@ -243,8 +243,9 @@ public class GameTests {
 			Assert.True(World.playerCrashed);
 			Assert.Equal("explosionSound", SoundGameManager.instance.exfSource.clip.name);
 			Assert.True(bomb.explosion.activeSelf);
+			GameObject blast = GameObject.Find("blast");
 			p.Run("wait 0.3");
-			Assert.True(bomb.explosion == null);
+			Assert.True(blast == null);
 			Assert.False(bomb.gameObject.activeSelf);
 		}
 		using (var p = Game()) {
