@@ -24,7 +24,7 @@ public class DetectorDriver : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if (worldController.GetComponent<WorldController> ().gameStarted == true) 
+		if (worldController.GetComponent<WorldController> ().gameStarted == true && !PlayerPrefsManager.instance.pause) 
 		{
 			// Dividing by timeScale counts real seconds, so slow motion does not lengthen the 0.2
 			// second gap between hits.

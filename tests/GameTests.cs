@@ -156,7 +156,8 @@ public class GameTests {
 	public void G5_HitsCostEnergyByTheSpeedLostUntilTheBikeCrashesAndTheLevelRestarts() {
 		using (var p = Game()) {
 			RectTransform bar = World.energyBar.GetComponent<RectTransform>();
-			p.Run("move trunk_Jobo 40 12 30 0", "wait 0.3", "move trunk_Jobo 60 12 0 0", "contact trunk_Jobo terrain 0.1");
+			// A pause before the hits must not stop them counting.
+			p.Run("key Escape 0.05", "click WorldController Resume", "move trunk_Jobo 40 12 30 0", "wait 0.3", "move trunk_Jobo 60 12 0 0", "contact trunk_Jobo terrain 0.1");
 			Assert.Equal(74f * 2.18f, bar.sizeDelta.x, 2);
 			Assert.False(World.playerCrashed);
 			p.Run("move trunk_Jobo 60 12 100 0", "wait 0.3", "move trunk_Jobo 60 12 0 0", "contact trunk_Jobo terrain 0.1");
