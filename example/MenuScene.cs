@@ -45,6 +45,7 @@ public static class MenuScene {
 		vehicle.exitWindow = Ui("exitWindow", screen);
 		vehicle.unlockWindow = Ui("unlockWindow", screen);
 		vehicle.unlockButton = Ui("unlockButton", vehicle.unlockWindow, typeof(Button));
+		vehicle.unlockButton.GetComponent<Button>().onClick.AddListener(vehicle.UnlockYes);
 		vehicle.needMoneyText = Text("needMoneyText", vehicle.unlockWindow, "You need more coins").gameObject;
 		vehicle.vehicleText = Text("vehicleText", vehicle.unlockWindow);
 		vehicle.priceUnlockText = Text("priceUnlockText", vehicle.unlockWindow);
@@ -77,9 +78,11 @@ public static class MenuScene {
 		upgrade.windowDescriptionText = Text("windowDescriptionText", upgrade.upgradeWindow);
 		upgrade.windowPriceText = Text("windowPriceText", upgrade.upgradeWindow);
 		upgrade.upgradeButton = Ui("upgradeButton", upgrade.upgradeWindow, typeof(Button));
+		upgrade.upgradeButton.GetComponent<Button>().onClick.AddListener(upgrade.PlusUpgrade);
 
 		upgrade.bonusWindow = Ui("bonusWindow", screen);
 		upgrade.bonusCoinsText = Text("bonusCoinsText", upgrade.bonusWindow);
+		Ui("showAdButton", upgrade.bonusWindow, typeof(Button)).GetComponent<Button>().onClick.AddListener(upgrade.ClickShowAd);
 		upgrade.gearMaterial = Host.gearMaterial;
 
 		upgrade.speedBars = Images("speedBar", screen, 7);
@@ -92,6 +95,7 @@ public static class MenuScene {
 		upgrade.price_powerText = Text("price_powerText", screen);
 
 		upgrade.bonusButton = Ui("bonusButton", screen, typeof(Image), typeof(Button), typeof(EffectAlpha));
+		upgrade.bonusButton.GetComponent<Button>().onClick.AddListener(upgrade.ClickBonus);
 		upgrade.bonusButtonText = Text("bonusButtonText", upgrade.bonusButton);
 		upgrade.bonusGlow = Image("bonusGlow", screen);
 		return screen;
@@ -102,6 +106,7 @@ public static class MenuScene {
 		LevelScreen level = screen.GetComponent<LevelScreen>();
 		level.unlockWindow = Ui("unlockWindow", screen);
 		level.unlockButton = Ui("unlockButton", level.unlockWindow, typeof(Button));
+		level.unlockButton.GetComponent<Button>().onClick.AddListener(level.UnlockYes);
 		level.needMoneyText = Text("needMoneyText", level.unlockWindow, "You need more coins").gameObject;
 		level.priceUnlockText = Text("priceUnlockText", level.unlockWindow);
 

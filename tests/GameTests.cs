@@ -193,10 +193,9 @@ public class GameTests {
 			Assert.True(results.continueButton.activeSelf);
 			Assert.Equal((3, 150.5f, 1), (PlayerPrefs.GetInt("levelStarsMountain1"), PlayerPrefs.GetFloat("bestRecordMountain1"), PlayerPrefs.GetInt("countFinish")));
 
-			p.Run("click WorldController Exit true", "wait 0.1");
-			Assert.True(Play.Get<MenuController>("MenuController").upgradeScreen.activeSelf);
+			// The clicks come straight after the scene change, so they must wait for its Starts.
+			p.Run("click WorldController Exit true", "click upgradeScreen ClickNext", "click levelScreen ClickLeaderboard");
 			Assert.Equal(700, PlayerPrefs.GetInt("coins"));
-			p.Run("click upgradeScreen ClickNext", "click levelScreen ClickLeaderboard");
 			Assert.Contains("text bestRecordText: My record: 150.5m/200m", p.Show());
 			Assert.Contains("Leaderboard YOUR_LEADERBOARD_ID_MOUNTAIN1 15050", p.Output);
 			Assert.True(Play.Get<LevelScreen>("levelScreen").star3.activeSelf);

@@ -199,6 +199,8 @@ public class MenuTests {
 			Assert.Equal((true, false), (Upgrade.speedBars[0].activeSelf, Upgrade.speedBars[1].activeSelf));
 			p.Run("click upgradeScreen OpenUpgradeWindow speed");
 			Assert.Equal(("You need more coins", "", false), (Upgrade.windowDescriptionText.text, Upgrade.windowPriceText.text, Upgrade.upgradeButton.activeSelf));
+			p.Run("click upgradeScreen PlusUpgrade");
+			Assert.Equal((20, 1), (p.Prefs.coins, PlayerPrefs.GetInt("speedJobo")));
 			p.Run("click upgradeScreen MinusUpgrade");
 			Assert.Equal((0, 20, "PRICE: 80"), (PlayerPrefs.GetInt("speedJobo"), p.Prefs.coins, Upgrade.price_speedText.text));
 			Assert.False(Upgrade.speedBars[0].activeSelf);
@@ -234,6 +236,11 @@ public class MenuTests {
 			Assert.False(Upgrade.bonusButton.GetComponent<EffectAlpha>().enabled);
 			Assert.Equal((false, false), (Upgrade.bonusGlow.activeSelf, Upgrade.bonusWindow.activeSelf));
 			Assert.Equal(0.3f, Upgrade.bonusButtonText.color.a);
+		}
+		using (var p = new Play(true, ("fromGameScreen", 1), ("countFinish", 1), ("adAllowed", 1), ("coins", 10))) {
+			p.Run("click upgradeScreen ClickBonus", "click upgradeScreen ClickShowAd");
+			Assert.Contains("The button bonusButton can't be pressed", p.Output);
+			Assert.Equal((10, false), (p.Prefs.coins, Upgrade.bonusWindow.activeSelf));
 		}
 	}
 

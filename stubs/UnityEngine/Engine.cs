@@ -30,6 +30,11 @@ namespace UnityEngine {
 			get { return objects.Where(go => !go.destroyed && go.activeInHierarchy); }
 		}
 
+		/// <summary>Every object of the scene, active or not.</summary>
+		public static IEnumerable<GameObject> SceneObjects {
+			get { return objects.Where(go => !go.destroyed); }
+		}
+
 		public static IEnumerable<string> Labels {
 			get { return labels; }
 		}
@@ -120,7 +125,7 @@ namespace UnityEngine {
 		/// </summary>
 		public static void Frame() {
 			frame++;
-			Send("Start", null);
+			StartPending();
 			if (Time.timeScale > 0f) {
 				fixedTime += Time.timeScale / 60.0;
 				while (fixedTime >= 0.02 - 1e-6) {
@@ -147,6 +152,11 @@ namespace UnityEngine {
 				nextScene = null;
 				LoadScene(scene);
 			}
+		}
+
+		/// <summary>The Starts that are due, as a frame runs them before it takes a user's input.</summary>
+		public static void StartPending() {
+			Send("Start", null);
 		}
 
 		static void Physics() {
