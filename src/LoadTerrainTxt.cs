@@ -23,6 +23,7 @@ public class LoadTerrainTxt
         terrainSteps = 4000;//The max width of the stage
 
         float[] pos = new float[terrainSteps];
+        levels = new string[0];//no file leaves every height at 0
         TextAsset txt = Resources.Load<TextAsset>("Stages/" + levelselection + "_terrain" + verticalPart + "" + stagePart);//For reading use txt files
 
         if (txt != null)

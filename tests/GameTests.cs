@@ -55,6 +55,11 @@ public class GameTests {
 			Assert.Equal((4000, 1.5f, 6f, 0f), (points.Length, points[0].x, points[0].y, points[3999].y));
 			Assert.Equal(16000, ground.GetComponent<MeshFilter>().mesh.vertices.Length);
 			Assert.Equal("Desert2", ground.GetComponent<MeshRenderer>().material.mainTexture.name);
+			// A stage part with no file has flat ground, even after a part that has one.
+			var terrain = new LoadTerrainTxt();
+			Assert.Equal(new float[4000], terrain.loadTerrain(2, "Bottom"));
+			Assert.Equal(20f, terrain.loadTerrain(1, "Bottom")[0]);
+			Assert.Equal(new float[4000], terrain.loadTerrain(2, "Bottom"));
 			Assert.Equal("Levels2/sky1", GameObject.Find("sky1").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.NotNull(GameObject.Find("terrainObjects"));
 			Assert.Equal("0m/350m", World.allWheelieMetersText.text);
