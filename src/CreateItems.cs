@@ -173,8 +173,8 @@ public class CreateItems : MonoBehaviour {
 	{
 			playerPosX = trunk.transform.position.x;
 		// Items are spawned in list order once their x is within 500 scaled units ahead of the
-		// trunk; this assumes the list is sorted by x. The last triple is never spawned.
-		if ((float)itemList [optimizeIndexAdd] * terrainScale < playerPosX + 500 * terrainScale && optimizeIndexAdd < itemList.Count - itemsQuantity)
+		// trunk; this assumes the list is sorted by x.
+		if (optimizeIndexAdd <= itemList.Count - itemsQuantity && (float)itemList [optimizeIndexAdd] * terrainScale < playerPosX + 500 * terrainScale)
 		{
 			decorationScale = 1f;
 			if ((float)itemList [optimizeIndexAdd + 2] == 2) {

@@ -74,6 +74,7 @@ public class GameTests {
 			Assert.Equal(new[] { 180f, 210f, 240f }, new[] { 1, 2, 3 }.Select(i => GameObject.Find("decorations" + i).transform.position.x));
 			p.Run("move trunk_City 2400 12 0 0", "wait 0.5");
 			Assert.NotNull(GameObject.Find("finish(Clone)"));
+			Assert.Contains(Engine.SceneObjects, go => go.name == "box1(Clone)" && go.transform.position.x > 2390f);
 
 			Camera camera = Play.Get<Camera>("Main Camera");
 			p.Run("key Z 0.5");
