@@ -500,7 +500,7 @@ public class PlayerPrefsManager : MonoBehaviour {
     public Color GetUIColor (Color originalColor)
     {
 		Color white = new Color(1, 1, 1, originalColor.a);
-		Color darkBlue = new Color(1, 1, 1, originalColor.a);
+		Color darkBlue = new Color(0, 0, 0.545f, originalColor.a);
 		
         if (levelselection.Equals("Mountain1"))
         {

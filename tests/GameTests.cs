@@ -60,6 +60,7 @@ public class GameTests {
 			Assert.Equal(new float[4000], terrain.loadTerrain(2, "Bottom"));
 			Assert.Equal(20f, terrain.loadTerrain(1, "Bottom")[0]);
 			Assert.Equal(new float[4000], terrain.loadTerrain(2, "Bottom"));
+			Assert.Equal(new Color(0, 0, 0.545f, 1), World.coinsText.color);
 			Assert.Equal("Levels2/sky1", GameObject.Find("sky1").GetComponent<SpriteRenderer>().sprite.name);
 			Assert.NotNull(GameObject.Find("terrainObjects"));
 			Assert.Equal("0m/350m", World.allWheelieMetersText.text);
