@@ -51,7 +51,7 @@ public class StartScreen : MonoBehaviour {
 
 	public void ClickMulti(){
 		SoundMenuManager.instance.PlayClick ();
-		menuController.GetComponent<MenuController>().OpenScreen("multiplayerScreen");
+		menuController.GetComponent<MenuController>().LoadMultiplayer();
 	}
 
 	public void ClickBack(){		

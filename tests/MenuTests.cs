@@ -80,6 +80,11 @@ public class MenuTests {
 
 			p.Run("click vehicleScreen ClickNext", "click startScreen ClickSingle");
 			Assert.Equal((true, false), (Menu.vehicleScreen.activeSelf, Menu.upgradeScreen.activeSelf));
+
+			// The multiplayer button loads its scene, which the host does not have.
+			p.Run("click startScreen ClickMulti");
+			Assert.Equal((true, false), (Menu.gameLoadScreen.activeSelf, Menu.vehicleScreen.activeSelf));
+			Assert.Contains("The host has no scene named Multiplayer", p.Output);
 		}
 		using (var p = new Play(true, ("fromGameScreen", 1))) {
 			Assert.Equal((false, true), (Menu.vehicleScreen.activeSelf, Menu.upgradeScreen.activeSelf));
