@@ -361,6 +361,7 @@ public class UpgradeScreen : MonoBehaviour
 
 		upgradeWindow.SetActive (false);
 
+		SetPrices ();
 		SetBars ();
 	}
 
