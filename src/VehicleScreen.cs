@@ -113,9 +113,9 @@ public class VehicleScreen : MonoBehaviour
         float number = vehiclesQty - 1;
 
         // Algebraically this reduces to the scroll position times (vehiclesQty - 1), rounded half
-        // up. Example: with 7 bikes, position 0.5 * 6 + 0.5 gives index 3. vehiclesQty must be at
-        // least 2, or number is 0.
-        scrollVehicleNumber = (int)(scrollRect.horizontalNormalizedPosition * 10.0f / number * (number / (10.0f / number)) + 0.5f);
+        // up and kept on a bike while the view overscrolls. Example: with 7 bikes, position
+        // 0.5 * 6 + 0.5 gives index 3. vehiclesQty must be at least 2, or number is 0.
+        scrollVehicleNumber = Mathf.Clamp((int)(scrollRect.horizontalNormalizedPosition * 10.0f / number * (number / (10.0f / number)) + 0.5f), 0, vehiclesQty - 1);
 
         // Bike info is refreshed only when the rounded index changes, not on every frame; the
         // initial value of 99 forces the first refresh.

@@ -99,6 +99,10 @@ namespace UnityEngine {
 		public static float Abs(float f) {
 			return System.Math.Abs(f);
 		}
+
+		public static int Clamp(int value, int min, int max) {
+			return System.Math.Clamp(value, min, max);
+		}
 	}
 
 	public static class Random {
