@@ -109,6 +109,7 @@ public class UpgradeScreen : MonoBehaviour
         }
         if(Input.GetKeyUp("escape") && escapeDown == true)
         {
+            escapeDown = false;
             ClickBack();
         }
     }

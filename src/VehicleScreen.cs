@@ -108,6 +108,7 @@ public class VehicleScreen : MonoBehaviour
         }
         if (Input.GetKeyUp("escape") && escapeDown == true)
         {
+            escapeDown = false;
             ClickBack();
         }
         float number = vehiclesQty - 1;

@@ -114,6 +114,7 @@ public class LevelScreen : MonoBehaviour {
 		}
 		// Back fires on key release only after a press was seen here.
 		if (Input.GetKeyUp ("escape") && escapeDown) {
+			escapeDown = false;
 			ClickBack ();
 		}
 
