@@ -60,6 +60,7 @@ public class PlayerPrefsManager : MonoBehaviour {
         } else if (instance != this)
         {
 			Destroy (gameObject);	
+			return;
 		}
 		
 		DontDestroyOnLoad(gameObject);

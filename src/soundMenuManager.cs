@@ -24,6 +24,7 @@ public class SoundMenuManager : MonoBehaviour {
 			instance = this;
 		} else if (instance != this) {
 			Destroy (gameObject);
+			return;
 		}	
 		DontDestroyOnLoad (gameObject);
 	}

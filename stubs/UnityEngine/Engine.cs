@@ -68,7 +68,8 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// Destroys every object not kept by DontDestroyOnLoad, builds the scene with no Awake, then
-		/// runs Awake on every active script. Start comes with the next frame.
+		/// runs Awake on every active script and carries out the Destroys those asked for, as Unity
+		/// does before the scene is first drawn. Start comes with the next frame.
 		/// </summary>
 		public static void LoadScene(string name) {
 			if (!scenes.TryGetValue(name, out Action build)) {
@@ -91,6 +92,7 @@ namespace UnityEngine {
 			foreach (GameObject go in objects.ToArray()) {
 				Wake(go);
 			}
+			KillDoomed();
 		}
 
 		internal static void Activated(GameObject go) {
@@ -142,10 +144,7 @@ namespace UnityEngine {
 			foreach (AudioSource source in objects.SelectMany(go => go.components.OfType<AudioSource>()).ToArray()) {
 				source.Advance(1f / 60f);
 			}
-			foreach (Object o in doomed.ToArray()) {
-				Kill(o);
-			}
-			doomed.Clear();
+			KillDoomed();
 			Input.EndFrame();
 			if (nextScene != null) {
 				string scene = nextScene;
@@ -243,6 +242,13 @@ namespace UnityEngine {
 				errors.Add(e.InnerException);
 				Debug.Log("Exception in " + target.GetType().Name + "." + method.Name + ": " + e.InnerException);
 			}
+		}
+
+		static void KillDoomed() {
+			foreach (Object o in doomed.ToArray()) {
+				Kill(o);
+			}
+			doomed.Clear();
 		}
 
 		static void Kill(Object o) {
