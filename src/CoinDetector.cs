@@ -40,6 +40,7 @@ public class CoinDetector : MonoBehaviour {
 				tempGameObject = coll.gameObject;
 				originalScale = tempGameObject.transform.localScale.x;
 				effect = true;
+				effectTime = 0;
 			}
 
 		}
@@ -49,8 +50,6 @@ public class CoinDetector : MonoBehaviour {
 	{
 		if(effect)
 		{
-			// effectTime is not reset on a new pickup, so an interrupted effect carries its
-			// elapsed time over.
 			effectTime += Time.deltaTime;
 
 			// Scale grows by three times the original per second, reaching 1.75x at 0.25 s.
