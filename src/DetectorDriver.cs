@@ -8,7 +8,7 @@ public class DetectorDriver : MonoBehaviour
 	GameObject worldController;
 	Rigidbody2D rigidBody;
 
-	float ufoSpeed;
+	float lastSpeed;
 	public float collisionTime;
 
 	float speed1;
@@ -31,7 +31,7 @@ public class DetectorDriver : MonoBehaviour
 			collisionTime += Time.deltaTime / Time.timeScale; //prevent multiple collisions, happens sometimes
 			// This speed is sampled in Update, so it gives the speed from before the collision
 			// that OnCollisionEnter2D compares against.
-			ufoSpeed = Mathf.Abs(rigidBody.velocity.x) + Mathf.Abs(rigidBody.velocity.y);
+			lastSpeed = Mathf.Abs(rigidBody.velocity.x) + Mathf.Abs(rigidBody.velocity.y);
 		}
 	}
 	void OnCollisionEnter2D(Collision2D coll) 
@@ -39,7 +39,7 @@ public class DetectorDriver : MonoBehaviour
 			if (collisionTime > 0.2f) {
 
 				collisionTime=0;
-				speed1 = ufoSpeed;
+				speed1 = lastSpeed;
 				speed2 = Mathf.Abs (rigidBody.velocity.x) + Mathf.Abs (rigidBody.velocity.y);
 				// Damage depends only on the speed lost, floored at 0. For example, 10 before and
 				// 4 after gives 2 + 6 * 0.8 = 6.8.
