@@ -143,8 +143,8 @@ public class LevelScreen : MonoBehaviour {
 				childQty++;
 			}
 		}
-		int rows = childQty / 2 + childQty % 2;
-		scrollContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (rows * 200 + 40 + rows * 30, 370);
+		int columns = childQty / 2 + childQty % 2;
+		scrollContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (columns * 200 + 40 + columns * 30, 370);
 	}
 
 	void SetScrollPos(){
@@ -155,74 +155,74 @@ public class LevelScreen : MonoBehaviour {
 
 		SetSelectionImages ();
 
-		// vehicleNumber indexes levelLocked and levelStars, so this order must match levelNames.
+		// levelIndex indexes levelLocked and levelStars, so this order must match levelNames.
 		// An unknown name uses index 0 but keeps the previous price, cannon flag and scroll
 		// position.
-		int vehicleNumber = 0;
+		int levelIndex = 0;
 		if (levelselection.Equals ("Mountain1")) {
-			vehicleNumber = 0;
+			levelIndex = 0;
 			levelPrice = 0;
 			needCannon = false;
 			initScrollPos = 0f;
 		} else if (levelselection.Equals ("Mountain2")) {
-			vehicleNumber = 1;
+			levelIndex = 1;
 			levelPrice = 2000;
 			needCannon = false;
 			initScrollPos = 0.2f;
 		} else if (levelselection.Equals ("Mountain3")) {
-			vehicleNumber = 2;
+			levelIndex = 2;
 			levelPrice = 5000;
 			needCannon = false;
 			initScrollPos = 0.5f;
 		} else if (levelselection.Equals ("Desert1")) {
-			vehicleNumber = 3;
+			levelIndex = 3;
 			levelPrice = 10000;
 			needCannon = false;
 			initScrollPos = 0.8f;
 		} else if (levelselection.Equals ("Desert2")) {
-			vehicleNumber = 4;
+			levelIndex = 4;
 			levelPrice = 16000;
 			needCannon = false;
 			initScrollPos = 1f;
 		} else if (levelselection.Equals ("Desert3")) {
-			vehicleNumber = 5;
+			levelIndex = 5;
 			levelPrice = 35000;
 			needCannon = false;
 			initScrollPos = 1f;
 		} else if (levelselection.Equals ("Snow1")) {
-			vehicleNumber = 6;
+			levelIndex = 6;
 			levelPrice = 70000;
 			needCannon = false;
 			initScrollPos = 0f;
 		} else if (levelselection.Equals ("Snow2")) {
-			vehicleNumber = 7;
+			levelIndex = 7;
 			levelPrice = 120000;
 			needCannon = false;
 			initScrollPos = 0.2f;
 		} else if (levelselection.Equals ("Snow3")) {
-			vehicleNumber = 8;
+			levelIndex = 8;
 			levelPrice = 180000;
 			needCannon = false;
 			initScrollPos = 0.5f;
 		} else if (levelselection.Equals ("Grand Canyon1")) {
-			vehicleNumber = 9;
+			levelIndex = 9;
 			levelPrice = 260000;
 			needCannon = true;
 			initScrollPos = 0.8f;
 		} else if (levelselection.Equals ("Grand Canyon2")) {
-			vehicleNumber = 10;
+			levelIndex = 10;
 			levelPrice = 320000;
 			needCannon = true;
 			initScrollPos = 1f;
 		} else if (levelselection.Equals ("Grand Canyon3")) {
-			vehicleNumber = 11;
+			levelIndex = 11;
 			levelPrice = 450000;
 			needCannon = true;
 			initScrollPos = 1f;
 		}
 
-		lockedTemp = levelLocked [vehicleNumber];
-		levelStarsTemp = levelStars [vehicleNumber];
+		lockedTemp = levelLocked [levelIndex];
+		levelStarsTemp = levelStars [levelIndex];
 
 		// In levelLocked, 0 means unlocked and 1 means locked.
 		if (lockedTemp == 0) {
