@@ -168,27 +168,27 @@ public class UpgradeScreen : MonoBehaviour
 		upgradeWindow.SetActive (true);
         windowHeaderText.text = "Upgrade " + upgradeType;
 
-		int temp = 0;
+		int price = 0;
 		int upgradeLevel = 0;
 
 		if(upgradeType.Equals("speed"))
 		{
-			temp = price_speed;
+			price = price_speed;
 			upgradeLevel = speedLevel;
 		}
 		else if(upgradeType.Equals("tires"))
 		{
-			temp = price_tires;
+			price = price_tires;
 			upgradeLevel = tiresLevel;
 		}
 		else if(upgradeType.Equals("weight"))
 		{
-			temp = price_weight;
+			price = price_weight;
 			upgradeLevel = weightLevel;
 		}
 		else if(upgradeType.Equals("power"))
 		{
-			temp = price_power;
+			price = price_power;
 			upgradeLevel = powerLevel;
 		}
 
@@ -201,7 +201,7 @@ public class UpgradeScreen : MonoBehaviour
 
             windowDescriptionText.text = "Upgrade is maximum";
         }
-        else if(temp > coins)
+        else if(price > coins)
 		{
 			upgradeButton.SetActive(false);
 			windowPriceText.text = "";
@@ -211,7 +211,7 @@ public class UpgradeScreen : MonoBehaviour
 		else
 		{
 			upgradeButton.SetActive(true);
-			windowPriceText.text = "PRICE: " + temp;
+			windowPriceText.text = "PRICE: " + price;
 
 			if(upgradeType.Equals("speed"))
 			{
@@ -522,7 +522,7 @@ public class UpgradeScreen : MonoBehaviour
 	{
 		SendAnalyticsBonusVideo ();
 
-		ShowOptions options = new ShowOptions {resultCallback = AdCallbackhanler};
+		ShowOptions options = new ShowOptions {resultCallback = AdCallbackHandler};
 
 		if (Advertisement.IsReady(zone)) 
 		{
@@ -530,7 +530,7 @@ public class UpgradeScreen : MonoBehaviour
 		} 
 	}
 
-	void AdCallbackhanler(ShowResult result)
+	void AdCallbackHandler(ShowResult result)
 	{
 		switch(result)
 		{
