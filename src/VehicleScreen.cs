@@ -158,38 +158,38 @@ public class VehicleScreen : MonoBehaviour
         // subtracted offsets to the position.
         float ratio = 1.0f / (vehiclesQty - 1);
 
-        float temp = 0;
+        float scrollPosition = 0;
 
 		if(vehicleselection.Equals("Jobo"))
 		{
-			temp = ratio * 0;
+			scrollPosition = ratio * 0;
 		}
 		else if(vehicleselection.Equals("Vintage"))
 		{
-			temp = ratio * 1;
+			scrollPosition = ratio * 1;
 		}
 		else if(vehicleselection.Equals("City"))
 		{
-			temp = ratio * 2;
+			scrollPosition = ratio * 2;
 		}
 		else if(vehicleselection.Equals("Hybrid"))
 		{
-			temp = (ratio * 3) - 0.01f;
+			scrollPosition = (ratio * 3) - 0.01f;
 		}
 		else if(vehicleselection.Equals("Ultimate"))
 		{
-			temp = (ratio * 4) - 0.03f;
+			scrollPosition = (ratio * 4) - 0.03f;
 		}
 		else if(vehicleselection.Equals("Ultra"))
 		{
-			temp = (ratio * 5) - 0.05f;
+			scrollPosition = (ratio * 5) - 0.05f;
 		}
 		else if(vehicleselection.Equals("Fatbike"))
 		{
-			temp = ((ratio * 6) - 0.05f);
+			scrollPosition = ((ratio * 6) - 0.05f);
 		}
 
-        scrollRect.horizontalNormalizedPosition = temp;
+        scrollRect.horizontalNormalizedPosition = scrollPosition;
     }
 
     void SetScrollContentSize()
