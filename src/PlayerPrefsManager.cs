@@ -558,39 +558,39 @@ public class PlayerPrefsManager : MonoBehaviour {
     /// Checking HasKey lets each caller choose its own default instead of the PlayerPrefs built-in
     /// one.
     /// </summary>
-    public int GetInt (string type, int empty)
+    public int GetInt (string key, int defaultValue)
     {
-        if (PlayerPrefs.HasKey(type))
+        if (PlayerPrefs.HasKey(key))
         {
-            return PlayerPrefs.GetInt(type);
+            return PlayerPrefs.GetInt(key);
         }
         else
         {
-            return empty;
+            return defaultValue;
         }
     }
 
-    public float GetFloat (string type, float empty)
+    public float GetFloat (string key, float defaultValue)
     {
-        if (PlayerPrefs.HasKey(type))
+        if (PlayerPrefs.HasKey(key))
         {
-            return PlayerPrefs.GetFloat(type);
+            return PlayerPrefs.GetFloat(key);
         }
         else
         {
-            return empty;
+            return defaultValue;
         }
     }
 
-    public string GetString(string type, string empty)
+    public string GetString(string key, string defaultValue)
     {
-        if (PlayerPrefs.HasKey(type))
+        if (PlayerPrefs.HasKey(key))
         {
-            return PlayerPrefs.GetString(type);
+            return PlayerPrefs.GetString(key);
         }
         else
         {
-            return empty;
+            return defaultValue;
         }
     }
 
@@ -598,11 +598,11 @@ public class PlayerPrefsManager : MonoBehaviour {
     /// <summary>
     /// Bools are stored as 0 or 1 ints; any stored value other than 1 reads as false.
     /// </summary>
-    public bool GetBool(string type, bool empty)
+    public bool GetBool(string key, bool defaultValue)
     {
-        if (PlayerPrefs.HasKey(type))
+        if (PlayerPrefs.HasKey(key))
         {
-            if (PlayerPrefs.GetInt(type) == 1)
+            if (PlayerPrefs.GetInt(key) == 1)
             {
                 return true;
             } else
@@ -612,19 +612,19 @@ public class PlayerPrefsManager : MonoBehaviour {
         }
         else
         {
-            return empty;
+            return defaultValue;
         }
     }
 
-    public void SetBool(string type, bool value)
+    public void SetBool(string key, bool value)
     {
         if (value)
         {
-            PlayerPrefs.SetInt(type, 1);
+            PlayerPrefs.SetInt(key, 1);
         }
         else
         {
-            PlayerPrefs.SetInt(type, 0);
+            PlayerPrefs.SetInt(key, 0);
         }
     }
 
