@@ -13,7 +13,7 @@ public class CreateItems : MonoBehaviour {
 	string levelpath;
 	string vehicleselection;
 	int frames = 0;
-	bool jokaKymmenesFrame=true;
+	bool createThisStep=true;
 	string[] txtTemp;
 	int itemsQuantity = 3;
 	GameObject player;
@@ -160,12 +160,12 @@ public class CreateItems : MonoBehaviour {
 			// After that it runs on every sixth step.
 			if (frames > 600) {
 				if (frames % 6 == 0) {
-					jokaKymmenesFrame = true;
+					createThisStep = true;
 				} else {
-					jokaKymmenesFrame = false;
+					createThisStep = false;
 				}
 			}
-			if (jokaKymmenesFrame == true) {
+			if (createThisStep == true) {
 				Create ();
 			}
 	}
