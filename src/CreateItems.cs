@@ -118,7 +118,7 @@ public class CreateItems : MonoBehaviour {
 	void SetPlayerPosition()
 	{
 		// Type 1 marks the player start; if several exist, the last one wins.
-		for (int a = 2; a < itemList.Count; a += 3) {
+		for (int a = 2; a < itemList.Count; a += itemsQuantity) {
 			if ((float)itemList [a] == 1f) {
 				player.transform.position = new Vector3 ((float)itemList [a - 2] * terrainScale, (float)itemList [a - 1] * terrainScale, -18f);
 			}
@@ -249,7 +249,7 @@ public class CreateItems : MonoBehaviour {
 			
 			// The index advances even when nothing was spawned, so a skipped random item never
 			// gets another chance.
-			optimizeIndexAdd+=3;
+			optimizeIndexAdd+=itemsQuantity;
 		}
 		// Items more than 250 scaled units behind are destroyed one per call. When the index stops
 		// at its last position, that slot is destroyed on every later call.
@@ -258,7 +258,7 @@ public class CreateItems : MonoBehaviour {
 			GameObject.Destroy (go [optimizeIndexRemove]);
 			if (optimizeIndexRemove < itemList.Count - itemsQuantity - 1) 
 			{
-				optimizeIndexRemove += 3;
+				optimizeIndexRemove += itemsQuantity;
 			}
 		}
 	}
