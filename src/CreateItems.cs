@@ -150,8 +150,7 @@ public class CreateItems : MonoBehaviour {
 	{
 		// go is indexed by the x index of a triple, which only needs itemList.Count slots. This
 		// array is three times larger.
-		int a = itemList.Count * itemsQuantity;
-		go = new GameObject[(int)a];
+		go = new GameObject[itemList.Count * itemsQuantity];
 	}
 	void FixedUpdate () 
 	{
