@@ -205,7 +205,7 @@ public class Controls : MonoBehaviour
 			carAngle = trunk.transform.eulerAngles.z;
 		
 			if (jokaKymmenesFrame) {
-				speedText.text = string.Empty + (Math.Round ((double)speed, 2));
+				speedText.text = string.Empty + (Math.Round (speed, 2));
 			}
 		}
 		// Trunk torque grows with forward speed; at speedX 10 the multiplier is 2.5. When moving
