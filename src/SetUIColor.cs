@@ -20,8 +20,7 @@ public class SetUIColor : MonoBehaviour {
 			Button button = GetComponent<Button>();
 			// ColorBlock is a struct, so the edited copy must be assigned back to button.colors to
 			// take effect.
-			ColorBlock colorBlock = new ColorBlock();
-			colorBlock = button.colors;
+			ColorBlock colorBlock = button.colors;
 			colorBlock.normalColor = PlayerPrefsManager.instance.GetUIColor(colorBlock.normalColor);
 			colorBlock.highlightedColor = PlayerPrefsManager.instance.GetUIColor(colorBlock.highlightedColor);
 			colorBlock.pressedColor = PlayerPrefsManager.instance.GetUIColor(colorBlock.pressedColor);
