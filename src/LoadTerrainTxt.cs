@@ -5,7 +5,7 @@ public class LoadTerrainTxt
     private string levelselection;
 
     private int terrainSteps;
-    private string[] levels;
+    private string[] heights;
     private string levelPath;
     public LoadTerrainTxt()
     {
@@ -23,7 +23,7 @@ public class LoadTerrainTxt
         terrainSteps = 4000;//The max width of the stage
 
         float[] pos = new float[terrainSteps];
-        levels = new string[0];//no file leaves every height at 0
+        heights = new string[0];//no file leaves every height at 0
         TextAsset txt = Resources.Load<TextAsset>("Stages/" + levelselection + "_terrain" + verticalPart + "" + stagePart);//For reading use txt files
 
         if (txt != null)
@@ -31,14 +31,14 @@ public class LoadTerrainTxt
             using (StreamReader sr = new StreamReader(new MemoryStream(txt.bytes)))//decode text
             {
                 string s = sr.ReadLine();//reads the whole first line in the file
-                levels = s.Split(';');//finds levels from the line
+                heights = s.Split(';');//finds heights from the line
                 sr.Close();
             }
         }
 
-        for (int i = 0; i < levels.Length; i++)//create pos array with levels data
+        for (int i = 0; i < heights.Length; i++)//create pos array with heights data
         {
-            pos[i] = float.Parse(levels[i]) * 1;
+            pos[i] = float.Parse(heights[i]) * 1;
         }
 
         return pos;
