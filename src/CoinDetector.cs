@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class CoinDetector : MonoBehaviour {
 
 	private GameObject worldController;
-	private GameObject tempGameObject;
+	private GameObject pickedObject;
 	private bool effect;
 	private float effectTime;
 	private float originalScale;
@@ -18,7 +18,7 @@ public class CoinDetector : MonoBehaviour {
 	{
 		worldController = GameObject.Find("WorldController");
 		// Placeholder object so the first pickup has something to deactivate.
-		tempGameObject = new GameObject();
+		pickedObject = new GameObject();
 
 	}
 
@@ -33,12 +33,12 @@ public class CoinDetector : MonoBehaviour {
 			{
 				worldController.GetComponent<WorldController>().AddLevelCoins(coll.gameObject.name);
 				// A new pickup ends any running effect early by hiding the previous object.
-				if(tempGameObject)
+				if(pickedObject)
 				{
-					tempGameObject.SetActive(false);
+					pickedObject.SetActive(false);
 				}
-				tempGameObject = coll.gameObject;
-				originalScale = tempGameObject.transform.localScale.x;
+				pickedObject = coll.gameObject;
+				originalScale = pickedObject.transform.localScale.x;
 				effect = true;
 				effectTime = 0;
 			}
@@ -53,19 +53,19 @@ public class CoinDetector : MonoBehaviour {
 			effectTime += Time.deltaTime;
 
 			// Scale grows by three times the original per second, reaching 1.75x at 0.25 s.
-			tempGameObject.transform.localScale = new Vector3(originalScale+effectTime * originalScale *3f,
+			pickedObject.transform.localScale = new Vector3(originalScale+effectTime * originalScale *3f,
 				originalScale+effectTime * originalScale *3f,1f);
 		
 			// Alpha falls 4 per second, reaching zero at 0.25 s.
-			tempGameObject.GetComponent<SpriteRenderer>().color = new Color(tempGameObject.GetComponent<SpriteRenderer>().color.r,
-				tempGameObject.GetComponent<SpriteRenderer>().color.g,tempGameObject.GetComponent<SpriteRenderer>().color.b, 
+			pickedObject.GetComponent<SpriteRenderer>().color = new Color(pickedObject.GetComponent<SpriteRenderer>().color.r,
+				pickedObject.GetComponent<SpriteRenderer>().color.g,pickedObject.GetComponent<SpriteRenderer>().color.b, 
 				1f-effectTime * 4f);
 		
 			if(effectTime > 0.25f)
 			{
 				effect= false;
 				effectTime = 0;
-				tempGameObject.SetActive(false);
+				pickedObject.SetActive(false);
 			}
 		
 		}
