@@ -22,7 +22,7 @@ public class CreateItems : MonoBehaviour {
 	GameObject[] go;
 	int optimizeIndexAdd = 0;
 	int optimizeIndexRemove = 0;
-	GameObject decorationTempPrefab;
+	GameObject itemPrefab;
 	GameObject box1Prefab;
 	GameObject finishPrefab;
 	GameObject rock1Prefab;
@@ -177,40 +177,40 @@ public class CreateItems : MonoBehaviour {
 		{
 			decorationScale = 1f;
 			if ((float)itemList [optimizeIndexAdd + 2] == 2) {
-				decorationTempPrefab = box1Prefab;
+				itemPrefab = box1Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 3) {
-				decorationTempPrefab = finishPrefab;
+				itemPrefab = finishPrefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 4) {
-				decorationTempPrefab = rock1Prefab;
+				itemPrefab = rock1Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 11) {
-				decorationTempPrefab = bomb1Prefab;
+				itemPrefab = bomb1Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 12) {
-				decorationTempPrefab = poisonplant1Prefab;
+				itemPrefab = poisonplant1Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 16) {
-				decorationTempPrefab = poisonplant2Prefab;
+				itemPrefab = poisonplant2Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 18) {
-				decorationTempPrefab = decoration1Prefab;
+				itemPrefab = decoration1Prefab;
 				// Random.Range with ints excludes the upper bound, giving a scale of 0.8 to 1.1.
 				decorationScale = UnityEngine.Random.Range (8, 12)*0.1f;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 19) {
-				decorationTempPrefab = decoration2Prefab;
+				itemPrefab = decoration2Prefab;
 				decorationScale = UnityEngine.Random.Range (8, 12)*0.1f;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 20) {
-				decorationTempPrefab = coin1Prefab;
+				itemPrefab = coin1Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 21) {
-				decorationTempPrefab = coin2Prefab;
+				itemPrefab = coin2Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 22) {
-				decorationTempPrefab = diamond1randomPrefab;
+				itemPrefab = diamond1randomPrefab;
 				// r takes values 1 to 11, so this item appears with a chance of 2 in 11.
 				int r = UnityEngine.Random.Range (1, 12);
 				if (r == 2 || r == 5) {
@@ -219,17 +219,17 @@ public class CreateItems : MonoBehaviour {
 					addItem = false;
 				}
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 23) {
-				decorationTempPrefab = diamond1Prefab;
+				itemPrefab = diamond1Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 24) {
-				decorationTempPrefab = diamond2Prefab;
+				itemPrefab = diamond2Prefab;
 				addItem = true;
 			} else if ((float)itemList [optimizeIndexAdd + 2] == 25) {
-				decorationTempPrefab = diamond3Prefab;
+				itemPrefab = diamond3Prefab;
 				addItem = true;
 			}
 			else if ((float)itemList [optimizeIndexAdd + 2] == 26) {
-				decorationTempPrefab = ghostBikePrefab;
+				itemPrefab = ghostBikePrefab;
 				// r takes values 1 to 99, so the ghost bike appears with a chance of 1 in 99.
 				int r = UnityEngine.Random.Range (1, 100);
 				if (r == 89) {
@@ -242,7 +242,7 @@ public class CreateItems : MonoBehaviour {
 			}
 			if (addItem) {
 				// The prefab's own position is added as an offset to the scaled stage coordinates.
-				go[optimizeIndexAdd]= GameObject.Instantiate(decorationTempPrefab, new Vector3 ((float)itemList [optimizeIndexAdd] * terrainScale + decorationTempPrefab.transform.position.x, (float)itemList [optimizeIndexAdd+1] * terrainScale + decorationTempPrefab.transform.position.y), Quaternion.identity);
+				go[optimizeIndexAdd]= GameObject.Instantiate(itemPrefab, new Vector3 ((float)itemList [optimizeIndexAdd] * terrainScale + itemPrefab.transform.position.x, (float)itemList [optimizeIndexAdd+1] * terrainScale + itemPrefab.transform.position.y), Quaternion.identity);
 					go[optimizeIndexAdd].transform.localScale = go[optimizeIndexAdd].transform.localScale * decorationScale;
 			}
 			
