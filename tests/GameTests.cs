@@ -15,12 +15,12 @@ public class GameTests {
 		get { return GameObject.Find("trunk_" + PlayerPrefsManager.instance.vehicleselection); }
 	}
 
-	/// <summary>Starts the example and rides from the menu into the saved level, sound on.</summary>
 	/// <summary>Saved unlocks of the levels up to that number, so none of them is greyed.</summary>
 	static (string, object)[] Unlocked(string level, int number) {
 		return Enumerable.Range(1, number).Select(i => ("levelLocked" + i, (object)0)).Append(("levelselection", level)).ToArray();
 	}
 
+	/// <summary>Starts the example and rides from the menu into the saved level, sound on.</summary>
 	static Play Game(params (string key, object value)[] saved) {
 		var p = new Play(true, saved.Append(("sound", 1)).Append(("gdprAgreed", 1)).ToArray());
 		p.Run("click vehicleScreen ClickNext", "click upgradeScreen ClickNext", "click levelScreen ClickNext", "wait 1");
